@@ -8,18 +8,25 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        // One frame in Unity's order: FixedUpdate, a physics step, Update, coroutines; then a scene load, if asked for.
-        // Start runs as the frame ends, until no script is left to start, so that a new scene or a newly shown object
-        // has started before the host's next click, as it would be before Unity's next Update
+        // One frame in Unity's order: Start, FixedUpdate, a physics step, Update, coroutines; then a scene load, if asked for.
+        // Start runs again as the frame ends, so that a new scene or a newly shown object has started before the host's
+        // next click, as it would be before Unity's next Update
         public static void Frame()
         {
             Scene.frame++;
+            StartScripts();
             Call("FixedUpdate");
             Scene.Physics();
             Call("Update");
             Scene.RunRoutines();
             SceneManagement.SceneManager.LoadPending();
             Input.Clear();
+            StartScripts();
+        }
+
+        // Start, once, for each enabled script on an active object, until none is left to start
+        static void StartScripts()
+        {
             List<MonoBehaviour> waiting;
             while ((waiting = Scene.Active<MonoBehaviour>().FindAll(s => !s.started && s.enabled)).Count > 0)
             {
