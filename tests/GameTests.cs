@@ -199,7 +199,12 @@ public class GameTests
     public void TriggerOpensOnlyTheDoorsThatMatchIt()
     {
         Load(1);
-        Play("wait 2", "w", "d");
+        Play("wait 2", "w");
+        Input.Press("d");
+        Play("wait 0.24");
+        Assert.True(Player.position.x > 2);
+        Assert.Equal(-90, Door("Door1").max);
+        Play("wait 0.3");
         Assert.Equal(-2, Door("Door1").max);
         Assert.Equal(-90, Door("Door2").max);
     }
