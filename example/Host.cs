@@ -63,7 +63,15 @@ public static class Host
             }
             else
             {
-                button.onClick();
+                // As in Unity's event system, what a button's call throws is written out and play goes on
+                try
+                {
+                    button.onClick();
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine(e.GetType().Name + ": " + e.Message);
+                }
             }
         }
         else if (command.Length == 1 && "wasdq".Contains(command))
