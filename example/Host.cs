@@ -49,12 +49,12 @@ public static class Host
     public static void Run(string command)
     {
         string[] words = command.Split(' ', 2);
-        if (words[0] == "wait")
+        if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], CultureInfo.InvariantCulture, out float seconds))
         {
-            Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+            Wait(seconds);
             return;
         }
-        if (words[0] == "click")
+        if (words[0] == "click" && words.Length == 2)
         {
             Button button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.gameObject.name == words[1]);
             if (button == null || !button.interactable)
