@@ -128,12 +128,13 @@ namespace UnityEngine
         // Each body moves by its velocity unless that would overlap a solid box; then it stays, touching it
         internal static void Physics()
         {
+            List<Collider2D> colliders = Active<Collider2D>();
             foreach (Rigidbody2D body in Active<Rigidbody2D>())
             {
                 Collider2D box = body.GetComponent<Collider2D>();
                 Vector3 at = body.transform.position;
                 Vector3 next = new Vector3(at.x + body.velocity.x * Time.deltaTime, at.y + body.velocity.y * Time.deltaTime, at.z);
-                List<Collider2D> solids = Active<Collider2D>().FindAll(c => !c.isTrigger && c.gameObject != body.gameObject && c.Overlaps(next, box.size));
+                List<Collider2D> solids = colliders.FindAll(c => !c.isTrigger && c.gameObject != body.gameObject && c.Overlaps(next, box.size));
                 if (solids.Count == 0)
                 {
                     body.transform.position = next;
@@ -147,7 +148,7 @@ namespace UnityEngine
                     SendAll(body.gameObject, "OnCollisionExit2D", new Collision2D { gameObject = solid.gameObject });
                 }
                 body.touching = solids;
-                List<Collider2D> triggers = Active<Collider2D>().FindAll(c => c.isTrigger && c.Overlaps(body.transform.position, box.size));
+                List<Collider2D> triggers = colliders.FindAll(c => c.isTrigger && c.Overlaps(body.transform.position, box.size));
                 foreach (Collider2D trigger in triggers.FindAll(c => !body.inside.Contains(c)))
                 {
                     SendAll(body.gameObject, "OnTriggerEnter2D", trigger);
