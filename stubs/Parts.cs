@@ -108,11 +108,12 @@ namespace UnityEngine.Tilemaps
         {
             get
             {
-                BoundsInt bounds = new BoundsInt { xMin = int.MaxValue, yMin = int.MaxValue, xMax = int.MinValue, yMax = int.MinValue };
+                BoundsInt bounds = new BoundsInt { xMin = int.MaxValue, yMin = int.MaxValue, zMin = int.MaxValue, xMax = int.MinValue, yMax = int.MinValue };
                 foreach (Vector3Int tile in tiles)
                 {
                     bounds.xMin = System.Math.Min(bounds.xMin, tile.x);
                     bounds.yMin = System.Math.Min(bounds.yMin, tile.y);
+                    bounds.zMin = System.Math.Min(bounds.zMin, tile.z);
                     bounds.xMax = System.Math.Max(bounds.xMax, tile.x + 1);
                     bounds.yMax = System.Math.Max(bounds.yMax, tile.y + 1);
                 }

@@ -81,6 +81,7 @@ namespace UnityEngine
         public int xMax;
         public int yMin;
         public int yMax;
+        public int zMin;
     }
 
     // Only holds the Euler angles it was made from

@@ -1,4 +1,6 @@
 // One test for each job in the game, run through the host's scenes with typed commands, and the branches the jobs rest on.
+using System;
+using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -132,6 +134,13 @@ public class GameTests
         Assert.Equal(new[] { (0f, -1f), (3f, 1f) }, pieces.Select(p => (p.transform.position.x, p.transform.position.y)).OrderBy(p => p));
         Assert.All(pieces, p => Assert.Equal("Level1", p.transform.parent.gameObject.name));
         Assert.Null(GameObject.Find("Trash"));
+
+        // A trash tilemap placed higher up still has its litter found
+        Part<system>("System").levels[1].level.transform.GetChild(0).position = new Vector3(0, 1, 0);
+        system.currentLevel = 1;
+        Part<system>("System").nextLevel();
+        pieces = GameObject.FindGameObjectsWithTag("Holder");
+        Assert.Equal(new[] { (0f, 0f), (3f, 2f) }, pieces.Select(p => (p.transform.position.x, p.transform.position.y)).OrderBy(p => p));
     }
 
     [Fact]
@@ -175,6 +184,7 @@ public class GameTests
         Load(1);
         Play("wait 2", "w", "d", "s", "d");
         Assert.NotEqual(90, Player.rotation.eulerAngles.z);
+        Assert.InRange(Player.localScale.x, 7.64f, 8f);
         Play("wait 1.5");
         AssertAt(0, 0);
         Assert.Equal(0, system.currentScore);
@@ -198,7 +208,12 @@ public class GameTests
     [Fact]
     public void TriggerOpensOnlyTheDoorsThatMatchIt()
     {
+        TextWriter error = Console.Error;
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
         Load(1);
+        Console.SetError(error);
+        Assert.DoesNotContain("Exception", errors.ToString());
         Play("wait 2", "w");
         Input.Press("d");
         Play("wait 0.24");

@@ -53,8 +53,11 @@ public class DoorWallScript : MonoBehaviour
             newLimit = new Vector2(-90, -90);
         }
 
-        // Resets the door when called upon
-        reset();
+        // Resets the door when called upon, a trigger has no hinge joint to reset
+        if (gameObject.tag == "Door")
+        {
+            reset();
+        }
     }
 
     // Update is called once per frame

@@ -118,10 +118,11 @@ public class PlayerMovement : MonoBehaviour
             rigbd.velocity = Vector2.zero;
         }
 
-        // Seperate function that has the character spin linearly when he touches the obstacle
+        // Seperate function that has the character spin linearly when he touches the obstacle, once for each touch
         if (isObstacle == true)
         {
             StartCoroutine(Spin());
+            isObstacle = false;
         }
 
     }

@@ -131,7 +131,7 @@ public class system : MonoBehaviour
         {
             for (int y = tilemap.cellBounds.yMin; y < tilemap.cellBounds.yMax; y++)
             {
-                Vector3Int localPlace = new Vector3Int(x, y, (int)tilemap.transform.position.y);
+                Vector3Int localPlace = new Vector3Int(x, y, tilemap.cellBounds.zMin);
                 Vector3 tileLocation = tilemap.CellToWorld(localPlace);
 
                 if (tilemap.HasTile(localPlace))
